@@ -37,7 +37,7 @@ namespace RenbeTo
 
         public override bool IsColliding(RotatedRectangleBounds other)
         {
-            throw new NotImplementedException();
+            return subBounds.Any(bounds => bounds.IsColliding(other));
         }
 
         public override bool IsColliding(LineBounds other)
@@ -47,7 +47,7 @@ namespace RenbeTo
 
         public override bool IsColliding(CompoundBounds other)
         {
-            throw new NotImplementedException();
+            return subBounds.Any(bounds => bounds.IsColliding(other));
         }
 
         public override bool ContainsPoint(Vector2 point)

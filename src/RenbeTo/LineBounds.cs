@@ -41,7 +41,7 @@ namespace RenbeTo
 
         public override bool IsColliding(RotatedRectangleBounds other)
         {
-            throw new NotImplementedException();
+            return other.IsColliding(this);
         }
 
         public override bool IsColliding(LineBounds other)
@@ -62,12 +62,13 @@ namespace RenbeTo
 
         public override bool ContainsPoint(Vector2 point)
         {
-            throw new NotImplementedException();
+            return Line.DistanceToPoint(point) == 0;
         }
 
         public override Vector2 GetNormal(Vector2 position)
         {
-            throw new NotImplementedException();
+            // The normal is turned to face the side of the line that position is on.
+            return Vector2.Dot(position - Line.Start, Line.Normal) < 0 ? -Line.Normal : Line.Normal;
         }
     }
 }

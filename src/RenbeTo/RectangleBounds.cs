@@ -37,7 +37,7 @@ namespace RenbeTo
 
         public override bool IsColliding(RotatedRectangleBounds other)
         {
-            throw new NotImplementedException();
+            return other.IsColliding(this);
         }
 
         /// <summary>

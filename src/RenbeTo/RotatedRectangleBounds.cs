@@ -33,22 +33,39 @@ namespace RenbeTo
 
          public override bool IsColliding(RectangleBounds other)
          {
-             throw new NotImplementedException();
+             return IsColliding(new RotatedRectangleBounds(other, 0));
          }
 
+         /// <summary>
+         /// Two rectangles collide when a corner of one lies inside the other or an edge of one
+         /// crosses an edge of the other.
+         /// </summary>
          public override bool IsColliding(RotatedRectangleBounds other)
          {
-             throw new NotImplementedException();
+             Vector2[] corners = Corners(), otherCorners = other.Corners();
+             for (int i = 0; i < 4; i++)
+             {
+                 if (other.ContainsPoint(corners[i]) || ContainsPoint(otherCorners[i]))
+                     return true;
+                 for (int j = 0; j < 4; j++)
+                     if (MathUtil.FindIntersection(new Line(corners[i], corners[(i + 1) % 4]),
+                                                   new Line(otherCorners[j], otherCorners[(j + 1) % 4])) != null)
+                         return true;
+             }
+             return false;
          }
 
          public override bool IsColliding(LineBounds other)
          {
-             throw new NotImplementedException();
+             // The line is rotated back by -Orientation, as the circle is, and tested against the
+             // axis-aligned rectangle.
+             var unrotatedLine = new LineBounds(new Line(Unrotate(other.Line.Start), Unrotate(other.Line.End)));
+             return RectBounds.IsColliding(unrotatedLine);
          }
 
          public override bool IsColliding(CompoundBounds other)
          {
-             throw new NotImplementedException();
+             return other.IsColliding(this);
          }
 
          public override bool ContainsPoint(Vector2 point)
@@ -70,6 +87,14 @@ namespace RenbeTo
              // The normal is found in unrotated space and then turned by Orientation alone. No
              // translation is applied, because it is a direction.
              return Vector2.Transform(RectBounds.GetNormal(Unrotate(position)), Matrix.CreateRotationZ(Orientation));
+         }
+
+         /// <summary>
+         /// The corners in drawing order: top left, top right, bottom right, bottom left.
+         /// </summary>
+         private Vector2[] Corners()
+         {
+             return new[] { Rotate(Rect.TopLeft()), Rotate(Rect.TopRight()), Rotate(Rect.BottomRight()), Rotate(Rect.BottomLeft()) };
          }
 
          private Vector2 Rotate(Vector2 position)

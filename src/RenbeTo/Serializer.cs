@@ -139,6 +139,16 @@ namespace RenbeTo
         }
 
         /// <summary>
+        /// Registers an Image, SpriteSheet, SpriteFont or SpriteDrawer, which is then written as
+        /// its index in this list and read back as itself. Register them in the same order
+        /// before writing and before reading.
+        /// </summary>
+        public static void RegisterIndexedObject(object obj)
+        {
+            indexedObjects.Add(obj);
+        }
+
+        /// <summary>
         /// Throws KeyNotFoundException if Initialize has not run or the type does not implement
         /// ISerializable.
         /// </summary>

@@ -2,7 +2,7 @@ using System;
 
 namespace RenbeTo
 {
-    internal struct SerializerNullable
+    public struct SerializerNullable
     {
         private object _value;
         public object Value { get { return _value; } }

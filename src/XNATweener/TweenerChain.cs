@@ -151,10 +151,11 @@ namespace XNATweener
             {
                 if (this.currentNode < nodes.Count && IsPauseNode(nodes[this.currentNode]))
                 {
-                    // Removal shifts the later nodes down by one. The index steps back before
-                    // total time is recomputed from the node it now points at.
-                    nodes.RemoveAt(this.currentNode--);
-                    totalElapsedTime = nodes[this.currentNode].Duration + currentNodeStartTime;
+                    // Removal shifts the later nodes down by one, so the node after the pause
+                    // now stands at this index; total time is set back to its start, so it
+                    // starts now.
+                    nodes.RemoveAt(this.currentNode);
+                    totalElapsedTime = currentNodeStartTime;
                     break;
                 }
 

@@ -281,7 +281,7 @@ namespace RenbeTo.Input
                 m_averageMouseSpeed = (Position - m_posOfPreviousMoveRecord) / (float)(gameTime.TotalGameTime.TotalSeconds - m_timeOfPreviousMoveRecord);
 
             //See if it's at the same position at the last frame
-            if ((Position.Y != LastState.Y) || (Position.X != LastState.X))
+            if ((State.Y != LastState.Y) || (State.X != LastState.X))
             {
                 hasMovedSinceClickDown = true;
             }
