@@ -16,7 +16,6 @@ namespace RenbeTo.Tests
         public CMouseTests(GameFixture game)
         {
             this.game = game;
-            game.Input("mouseup 1 mouseup 3");
             MoveTo(100, 100, 0);
             Frame(0);
         }

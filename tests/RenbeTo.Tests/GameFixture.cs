@@ -5,6 +5,7 @@ using System.Runtime.ExceptionServices;
 using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
 
 namespace RenbeTo.Tests
@@ -95,14 +96,19 @@ namespace RenbeTo.Tests
         }
 
         /// <summary>
-        /// Drives the X display's pointer or keyboard with xdotool; the frames before and after
-        /// make sure the game loop has pumped the events before the next Run.
+        /// Drives the X display's pointer or keyboard with xdotool, then lets the game loop pump
+        /// frames until MonoGame's mouse or keyboard state shows the change (the X server and SDL
+        /// pass it on in their own time).
         /// </summary>
         public void Input(string xdotoolArguments)
         {
-            Run(() => { });
+            Func<object> read = () => Tuple.Create(Mouse.GetState(), Keyboard.GetState());
+            object before = Run(read);
             Process.Start("xdotool", xdotoolArguments).WaitForExit();
-            Run(() => { });
+            var watch = Stopwatch.StartNew();
+            while (Run(read).Equals(before) && watch.Elapsed.TotalSeconds < 5)
+            {
+            }
         }
 
         /// <summary>

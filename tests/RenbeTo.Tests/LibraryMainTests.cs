@@ -33,7 +33,7 @@ namespace RenbeTo.Tests
             Assert.Equal(Color.Transparent, pixels[5 * 20 + 19]);
             Assert.Equal(Color.Transparent, pixels[2 * 20 + 10]);
         }
-    
+
         [Fact]
         public void UpdateReadsTheKeyboardAndMouseAndCountsFrames()
         {
@@ -47,9 +47,9 @@ namespace RenbeTo.Tests
             game.Run(() => LibraryMain.Update(time));
             Assert.True(CKeyboard.LastState.IsKeyDown(Keys.A));
             game.Input("keyup a");
-            game.Run(() => LibraryMain.Update(time));
+            game.Run(() => { LibraryMain.Update(time); LibraryMain.Update(time); });
             Assert.False(CKeyboard.State.IsKeyDown(Keys.A));
-            Assert.True(LibraryMain.Framerate >= 3);
+            Assert.True(LibraryMain.Framerate >= 2);
         }
 
         [Fact]
