@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 
 namespace RenbeTo
 {
@@ -61,6 +62,12 @@ namespace RenbeTo
             // Vector2.Zero.
             var b = subBounds.FirstOrDefault(bs => bs.ContainsPoint(position));
             return b == null ? Vector2.Zero : b.GetNormal(position);
+        }
+
+        public override void Draw(SpriteBatch spriteBatch)
+        {
+            foreach (var bounds in subBounds)
+                bounds.Draw(spriteBatch);
         }
     }
 }

@@ -112,7 +112,7 @@ namespace RenbeTo.Tests
                 new RectangleBounds(new Rectangle(5, 5, 10, 10)).Draw(SpriteDrawer.StaticDrawer);
                 new CircleBounds(new Vector2(40, 10), 4).Draw(SpriteDrawer.StaticDrawer);
                 new LineBounds(new Line(new Vector2(5, 30), new Vector2(50, 30))).Draw(SpriteDrawer.StaticDrawer);
-                new RotatedRectangleBounds(new Rectangle(10, 40, 20, 10), 0).Draw(SpriteDrawer.StaticDrawer);
+                new CompoundBounds(new[] { new RotatedRectangleBounds(new Rectangle(10, 40, 20, 10), 0) }).Draw(SpriteDrawer.StaticDrawer);
                 SpriteDrawer.StaticDrawer.End();
             });
             Assert.Equal(Color.Red, pixels[6 * 60 + 10]);
