@@ -144,28 +144,28 @@ namespace XNATweener
 
             // 保存当前节点
             int currentNode = this.currentNode;
+            int node = currentNode;
 
             // Searches forward for the first pause node. When looping, the index wraps and the
             // search stops after one full cycle back to the saved node.
             do
             {
-                if (this.currentNode < nodes.Count && IsPauseNode(nodes[this.currentNode]))
+                if (node < nodes.Count && IsPauseNode(nodes[node]))
                 {
-                    // Removal shifts the later nodes down by one, so the node after the pause
-                    // now stands at this index; total time is set back to its start, so it
-                    // starts now.
-                    nodes.RemoveAt(this.currentNode);
-                    totalElapsedTime = currentNodeStartTime;
+                    // Removal shifts the later nodes down by one. When the pause is the node
+                    // playing now, the node after it stands at this index and starts now.
+                    nodes.RemoveAt(node);
+                    if (node == currentNode) totalElapsedTime = currentNodeStartTime;
                     break;
                 }
 
-                this.currentNode++;
+                node++;
 
                 // 如果需要循环，则索引回绕到开头
-                if (IsLooping) this.currentNode %= nodes.Count;
+                if (IsLooping) node %= nodes.Count;
 
             }
-            while (!IsLooping && this.currentNode < nodes.Count || IsLooping && this.currentNode != currentNode);
+            while (!IsLooping && node < nodes.Count || IsLooping && node != currentNode);
 
             return this;
         }

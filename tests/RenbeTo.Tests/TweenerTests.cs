@@ -76,6 +76,19 @@ namespace RenbeTo.Tests
             leading.RemovePause();
             leading.Update(0.5f);
             Assert.Equal(5, leading.Position);
+
+            var ahead = new FloatTweenerChain(0);
+            ahead.Add(10, 1, Linear.EaseNone).AddPause().Add(20, 1, Linear.EaseNone);
+            ahead.Update(0.5f);
+            ahead.RemovePause();
+            ahead.Update(0.1f);
+            Assert.Equal(6, ahead.Position, 3);
+            ahead.Update(0.9f);
+            Assert.Equal(15, ahead.Position, 3);
+
+            chain.RemovePause();
+            chain.Update(0.25f);
+            Assert.Equal(8.75f, chain.Position);
         }
     }
 }
