@@ -277,18 +277,26 @@ namespace RenbeTo
             {
                 // Lists and arrays are written as a 4-byte count followed by each element.
                 int length = (obj as System.Collections.IList).Count;
+                Type elementsType = obj.GetType().IsArray ? obj.GetType().GetElementType() : obj.GetType().GetGenericArguments()[0];
                 serialized.AddRange(BitConverter.GetBytes(length));
                 foreach(object element in obj as System.Collections.IEnumerable)
                 {
                     // Element type IDs are written only for elements whose runtime type is in
                     // serializableTypes; the reader relies on the declared element type to know
-                    // whether an ID byte follows.
+                    // whether an ID byte follows, so a null element gets ID 0 only when the declared
+                    // type is in serializableTypes.
                     if(element == null)
-                        serialized.Add(0); //Assume Serialized object aren't null
+                    {
+                        if(Array.IndexOf(serializableTypes, elementsType) >= 0)
+                            serialized.Add(0);
+                    }
                     else if(Array.IndexOf(serializableTypes, element.GetType()) >= 0)
                         serialized.Add(GetTypeID(element.GetType()));
 
-                    serialized.AddRange(SerializeObject(element)); //Here will add an extra SerializationType.Null
+                    // A Nullable<T> element is boxed as its T, so it is wrapped to get the prefix
+                    // the reader takes for the declared nullable type; a null writes the Null byte.
+                    serialized.AddRange(SerializeObject(element != null && Nullable.GetUnderlyingType(elementsType) != null
+                                                        ? new SerializerNullable(element) : element));
                 }
 
                 return serialized;

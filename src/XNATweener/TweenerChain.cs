@@ -144,6 +144,8 @@ namespace XNATweener
 
             // 保存当前节点
             int currentNode = this.currentNode;
+            // A looping chain can stand past its last node until the next Update wraps it.
+            if (IsLooping) currentNode %= nodes.Count;
             int node = currentNode;
 
             // Searches forward for the first pause node. When looping, the index wraps and the
@@ -179,7 +181,7 @@ namespace XNATweener
         /// <summary> 返回当前节点是否表示一个暂停。 </summary>
         public bool IsPaused()
         {
-            return IsPauseNode(nodes[currentNode]);
+            return currentNode < nodes.Count && IsPauseNode(nodes[currentNode]);
         }
 
 

@@ -92,6 +92,9 @@ namespace RenbeTo.Tests
             CMouse.ScreenSize = new Vector2(800, 400);
             MoveTo(200, 150, 1.0);
             Assert.Equal(new Vector2(400, 200), CMouse.Position);
+            game.Run(() => CMouse.Position = new Vector2(600, 300));
+            Frame(1.05);
+            Assert.Equal(new Vector2(600, 300), CMouse.Position);
 
             Press("mousedown 1", 1.1);
             Assert.True(CMouse.ClickDown());
@@ -109,6 +112,7 @@ namespace RenbeTo.Tests
         public void SpeedRelativeMoveAndWheelFollowThePointer()
         {
             Press("mousedown 1", 1.0);
+            Assert.Equal(Vector2.Zero, CMouse.AverageSpeed);
             MoveTo(120, 90, 1.2);
             Assert.Equal(new Vector2(20, -10), CMouse.RelativePosition);
             Assert.Equal(new Vector2(100, -50), CMouse.AverageSpeed);

@@ -69,6 +69,11 @@ namespace RenbeTo.Tests
             Assert.Null(reader.Deserialize<string>());
             Assert.Equal(7, reader.Deserialize<int>());
             Assert.Equal(2.5f, reader.Deserialize<float?>());
+
+            reader = Write(new List<string> { "a", null, "b" }, new int?[] { 5, null }, 9);
+            Assert.Equal(new[] { "a", null, "b" }, reader.Deserialize<List<string>>());
+            Assert.Equal(new int?[] { 5, null }, reader.Deserialize<int?[]>());
+            Assert.Equal(9, reader.Deserialize<int>());
         }
 
         [Fact]

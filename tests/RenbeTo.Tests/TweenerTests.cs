@@ -36,6 +36,7 @@ namespace RenbeTo.Tests
             Assert.False(chain.IsComplete);
             chain.Update(5);
             Assert.True(chain.IsComplete);
+            Assert.False(chain.IsPaused());
             Assert.Equal(0, chain.Position);
             chain.Reset();
             Assert.Equal(0, chain.Position);
@@ -89,6 +90,15 @@ namespace RenbeTo.Tests
             chain.RemovePause();
             chain.Update(0.25f);
             Assert.Equal(8.75f, chain.Position);
+
+            // A frame longer than the whole loop leaves the search starting past the last node.
+            var looping = new FloatTweenerChain(0);
+            looping.IsLooping = true;
+            looping.Add(10, 1, Linear.EaseNone);
+            looping.Update(2.5f);
+            looping.RemovePause();
+            looping.Update(0.25f);
+            Assert.Equal(7.5f, looping.Position);
         }
     }
 }

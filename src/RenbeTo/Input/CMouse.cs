@@ -143,6 +143,11 @@ namespace RenbeTo.Input
                  * SO just add .5 to it, and voila! Zero. I'M SO GLAD IT WORKS!
                  * 
                  */
+                // With ControlBounds, the screen position is mapped back into the bounds, the
+                // inverse of the getter.
+                if (ControlBounds != null)
+                    value = value * new Vector2(ControlBounds.Value.Width, ControlBounds.Value.Height) / ScreenSize
+                            + new Vector2(ControlBounds.Value.X, ControlBounds.Value.Y);
                 Microsoft.Xna.Framework.Input.Mouse.SetPosition((int)(value.X + .5f),
                     (int)(value.Y + .5f));
             }
@@ -277,6 +282,9 @@ namespace RenbeTo.Input
             //this part of code deal with averageMouseSpeed calculation
             if (gameTime.TotalGameTime.TotalSeconds - m_timeOfMoveRecord > 0.05)
                 m_averageMouseSpeed = (Position - m_posOfMoveRecord) / (float)(gameTime.TotalGameTime.TotalSeconds - m_timeOfMoveRecord);
+            else if (gameTime.TotalGameTime.TotalSeconds == m_timeOfPreviousMoveRecord)
+                // Both samples were just taken, as on a fresh press: nothing has moved yet.
+                m_averageMouseSpeed = Vector2.Zero;
             else
                 m_averageMouseSpeed = (Position - m_posOfPreviousMoveRecord) / (float)(gameTime.TotalGameTime.TotalSeconds - m_timeOfPreviousMoveRecord);
 
