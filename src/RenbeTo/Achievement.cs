@@ -53,7 +53,7 @@ namespace RenbeTo
             {
                 // Waits until no other achievement is animating, so only one banner is shown at a
                 // time.
-                if(achievementList.All(x => ((object)x) == this || x.state == AchievementState.None || x.state == AchievementState.Pending))
+                if(achievementList.All(x => x == this || x.state == AchievementState.None || x.state == AchievementState.Pending))
                     this.state = AchievementState.Descending;
             }
             if(this.state == AchievementState.Descending)

@@ -105,7 +105,7 @@ namespace RenbeTo
         /// </summary>
         public static Vector2 ToVector2(this Point point)
         {
-            return new Vector2((float)point.X, (float)point.Y);
+            return new Vector2(point.X, point.Y);
         }
 
         /// <summary>

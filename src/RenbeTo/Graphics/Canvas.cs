@@ -74,7 +74,7 @@ namespace RenbeTo.Graphics
                 for (int x = minX; x <= maxX; x++)
                 {
                     float dist = Vector2.DistanceSquared(new Vector2(x, y), center);
-                    float innerRadius = (float)Math.Max(0, radius - 0.5f);
+                    float innerRadius = Math.Max(0, radius - 0.5f);
                     innerRadius *= innerRadius;
                     // Pixels within radius - 0.5 take the full colour. Alpha is replaced too.
                     if (dist <= innerRadius)
@@ -90,12 +90,12 @@ namespace RenbeTo.Graphics
                         Color behind = Texture[x, y];
 
                         float realDist = (float)Math.Sqrt(dist);
-                        float minMargin = (float)Math.Max(0, radius - .5f);
+                        float minMargin = Math.Max(0, radius - .5f);
                         float maxMargin = radius + .5f;
 
                         // Linear fade across the fringe. Example: thickness 4 gives radius 2 and
                         // fringe 1.5 to 2.5, so a pixel at 2 gets interp 0.5.
-                        float interp = 1 - (float)(realDist - minMargin) / (maxMargin - minMargin);
+                        float interp = 1 - (realDist - minMargin) / (maxMargin - minMargin);
                         // Blends all four channels, alpha included, with the existing pixel.
                         Texture[x, y] = new Color((color * interp).ToVector4() + (behind * (1 - interp)).ToVector4());
                     }
