@@ -353,8 +353,7 @@ namespace RenbeTo
         #region Deserialize
         public T Deserialize<T>()
         {
-            object obj = Deserialize(typeof(T));
-            return(T)obj;
+            return (T)Deserialize(typeof(T));
         }
 
         public object Deserialize(Type type)

@@ -16,9 +16,8 @@ namespace RenbeTo
 		{
 			// For an enum these public static fields are its members, so aliases with equal values
 			// each count.
-			int retVal = type.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public)
+			return type.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public)
 				.Count();
-			return retVal;
 		}
 
 		/// <summary>

@@ -10,15 +10,13 @@ namespace XNATweener
         /// </summary>
         public static float EaseIn(float t, float b, float c, float d)
         {
-            float f = c;
             t /= d;
-            return (f * t * t * t + b);
+            return (c * t * t * t + b);
         }
         public static float EaseOut(float t, float b, float c, float d)
         {
-            float f = c;
             t = t / d - 1;
-            return ((f * (t * t * t + 1)) + b);
+            return ((c * (t * t * t + 1)) + b);
         }
         /// <summary>
         /// First half eases in and second half eases out; at t = d/2 the result is b + c/2.
@@ -31,9 +29,8 @@ namespace XNATweener
             }
             else
             {
-                float f = c / 2;
                 t -= 2;
-                return (f * (t * t * t + 2) + b);
+                return (c / 2 * (t * t * t + 2) + b);
             }
         }
     }

@@ -15,11 +15,10 @@ namespace XNATweener
         /// <returns>The next float value in the easing.</returns>
         public static float EaseIn(float t, float b, float c, float d)
         {
-            float localC = c;
             // t becomes the progress from 0 to 1; at t = d/2 with b = 0 and c = 10, the result is
             // 10 * 0.25 = 2.5.
             t /= d;
-            return localC * t * t + b;
+            return c * t * t + b;
         }
 
         /// <summary>
@@ -32,11 +31,10 @@ namespace XNATweener
         /// <returns>The next float value in the easing.</returns>
         public static float EaseOut(float t, float b, float c, float d)
         {
-            float localC = -c;
             t /= d;
             // -c * t * (t - 2) rises quickly and then flattens; at half the duration, with c = 10,
             // it gives 7.5.
-            return localC * t * (t - 2f) + b;
+            return -c * t * (t - 2f) + b;
         }
 
         /// <summary>
@@ -57,12 +55,10 @@ namespace XNATweener
             }
             else
             {
-                float localC = -c / 2f;
-                float localT = t - 1f;
-                t = localT;
+                t -= 1f;
                 // Here t runs from 0 to 1 again over the second half; at its end, -c/2 * (1 * -1 -
                 // 1) adds the other c / 2.
-                return localC * (localT * (t - 2f) - 1f) + b;
+                return -c / 2f * (t * (t - 2f) - 1f) + b;
             }
         }
     }

@@ -11,36 +11,28 @@ namespace XNATweener
         /// </summary>
         public static float EaseIn(float t, float b, float c, float d)
         {
-            float time, cng;
-            cng = c; time = t;
-            time /= d;
-            return cng * time * time * time * time + b;
+            t /= d;
+            return c * t * t * t * t + b;
         }
         public static float EaseOut(float t, float b, float c, float d)
         {
-            float time, cng;
-            cng = -c; time = t;
-            time /= d;
-            // Shifting time to -1..0 makes the curve start fast and end at b + c.
-            time--;
-            return cng * (time * time * time * time - 1) + b;
+            t /= d;
+            // Shifting t to -1..0 makes the curve start fast and end at b + c.
+            t--;
+            return -c * (t * t * t * t - 1) + b;
         }
         public static float EaseInOut(float t, float b, float c, float d)
         {
-            float time, cng;
             // t is rescaled to half-durations, 0 to 2; the second half is shifted by 2 and
             // mirrored.
             if ((t = t / (d / 2)) < 1)
             {
-                cng = c / 2; time = t;
-                return cng * time * time * time * time + b;
+                return c / 2 * t * t * t * t + b;
             }
             else
             {
-                cng = -c / 2;
-                time = t - 2;
-                t = time;
-                return cng * (time * time * time * time - 2) + b;
+                t -= 2;
+                return -c / 2 * (t * t * t * t - 2) + b;
             }
         }
 

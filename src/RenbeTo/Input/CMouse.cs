@@ -298,8 +298,8 @@ namespace RenbeTo.Input
 
             // Touches are matched by Id: a new Id counts as down, and an Id that has gone counts
             // as up.
-            List<TouchLocation> allDown = touchState.Where(x => !lastTouchState.FindById(x.Id, out var touchLocation)).ToList();
-            List<TouchLocation> allUp = lastTouchState.Where(x => !touchState.FindById(x.Id, out var touchLocation)).ToList();
+            List<TouchLocation> allDown = touchState.Where(x => !lastTouchState.FindById(x.Id, out _)).ToList();
+            List<TouchLocation> allUp = lastTouchState.Where(x => !touchState.FindById(x.Id, out _)).ToList();
 
             foreach (TouchLocation t in allDown)
             {
