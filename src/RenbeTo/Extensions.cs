@@ -274,21 +274,21 @@ namespace RenbeTo
         {
             // Packs X then Y as 4 bytes each in the machine's byte order, 8 bytes in total; the
             // reader must use the same order.
-            List<byte> temp = new List<byte>(BitConverter.GetBytes(v.X));
-            temp.AddRange(BitConverter.GetBytes(v.Y));
+            List<byte> bytes = new List<byte>(BitConverter.GetBytes(v.X));
+            bytes.AddRange(BitConverter.GetBytes(v.Y));
 
-            return temp;
+            return bytes;
         }
 
         public static List<byte> GetBytes(this Vector4 v)
         {
             // Packs X, Y, Z, W in that order, 16 bytes in total.
-            List<byte> temp = new List<byte>(BitConverter.GetBytes(v.X));
-            temp.AddRange(BitConverter.GetBytes(v.Y));
-            temp.AddRange(BitConverter.GetBytes(v.Z));
-            temp.AddRange(BitConverter.GetBytes(v.W));
+            List<byte> bytes = new List<byte>(BitConverter.GetBytes(v.X));
+            bytes.AddRange(BitConverter.GetBytes(v.Y));
+            bytes.AddRange(BitConverter.GetBytes(v.Z));
+            bytes.AddRange(BitConverter.GetBytes(v.W));
 
-            return temp;
+            return bytes;
         }
 
         //Functional:

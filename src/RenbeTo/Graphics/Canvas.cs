@@ -159,9 +159,9 @@ namespace RenbeTo.Graphics
         /// <summary>
         /// Returns the texture without calling ApplyChanges, unlike Draw.
         /// </summary>
-        public static implicit operator Texture2D(Canvas texture)
+        public static implicit operator Texture2D(Canvas canvas)
         {
-            return texture.Texture.Texture;
+            return canvas.Texture.Texture;
         }
 
     }
